@@ -1078,6 +1078,7 @@ namespace IUploader
                 catch
                 {
                 }
+                _FirewallPortClose();
 
                 rebootMes.Text = "Now shutting down....................................";
 
