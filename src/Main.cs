@@ -600,15 +600,42 @@ namespace IUploader
             ProcessWorker();
         }
 
+        /// <summary>
+        /// The form's WindowState, read and set on the thread that owns the form, since
+        /// ProcessWorker runs on launcherThread. Before the window exists it is used directly.
+        /// </summary>
+        private FormWindowState FormState
+        {
+            get
+            {
+                if (this.InvokeRequired)
+                {
+                    return (FormWindowState)this.Invoke((Func<FormWindowState>)delegate { return this.WindowState; });
+                }
+                return this.WindowState;
+            }
+            set
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke((MethodInvoker)delegate { this.WindowState = value; });
+                }
+                else
+                {
+                    this.WindowState = value;
+                }
+            }
+        }
+
         private void ProcessWorker()
         {
 
             try
             {
                 //launch application
-                if (this.WindowState != FormWindowState.Normal)
+                if (this.FormState != FormWindowState.Normal)
                 {
-                    this.WindowState = FormWindowState.Normal;
+                    this.FormState = FormWindowState.Normal;
                 }
                 extProcess = new System.Diagnostics.Process();
                 extProcess.StartInfo.FileName = _program;
@@ -623,9 +650,9 @@ namespace IUploader
                 {
                     do
                     {
-                        this.WindowState = FormWindowState.Minimized;
+                        this.FormState = FormWindowState.Minimized;
                         Thread.Sleep(100);
-                    } while (this.WindowState != FormWindowState.Minimized);
+                    } while (this.FormState != FormWindowState.Minimized);
                 }
 
                 extProcess.Start();
@@ -652,9 +679,9 @@ namespace IUploader
                 // Because this is in finally, _testFixed is set and the form is restored even when
                 // the launch failed. The wait loop in _ExecuteExtProcess depends on this.
                 _testFixed = true;
-                if (this.WindowState != FormWindowState.Normal)
+                if (this.FormState != FormWindowState.Normal)
                 {
-                    this.WindowState = FormWindowState.Normal;
+                    this.FormState = FormWindowState.Normal;
                 }
             }
         }

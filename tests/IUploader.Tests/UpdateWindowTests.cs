@@ -89,6 +89,36 @@ namespace IUploader.Tests
             }
         }
 
+        /// <summary>
+        /// The second row starts when the window exists, so the worker thread must change its
+        /// state through the window's own thread.
+        /// </summary>
+        [Fact]
+        public void WindowStateChangesOnlyOnTheWindowThread()
+        {
+            using (var work = new WorkFolder())
+            {
+                work.List(
+                    WorkFolder.Entry("A", work.Script("a", "ok.sh", "exit 0")),
+                    WorkFolder.Entry("Prepare", work.Script("b", "Beforeupdate.bat", "sleep 1")));
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    using (var run = new MainRun())
+                    {
+                        run.WaitForRebootPanel();
+                        Assert.Null(Ui.Open<FuiError>());
+                        Assert.Equal(new[] { "resultOK", "resultOK" }, Enumerable.Range(0, 2).Select(r => run.Cell(r, 6)));
+                        Assert.Equal(FormWindowState.Normal, run.On(m => m.WindowState));
+                    }
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
+            }
+        }
+
         [Fact]
         public void DeviceIsReinitialisedAndOnlyNavNetMfdRowsArePolled()
         {
