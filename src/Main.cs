@@ -401,13 +401,14 @@ namespace IUploader
             // applist.txt must exist in the working directory; File.OpenRead throws otherwise, and
             // the form is never built. Its first line is the entry count. Each entry is then
             // exactly 13 lines in the order read below, so a missing or extra line shifts every
-            // field of every later entry.
+            // field of every later entry. A file with fewer entries than its count gives the
+            // whole entries it holds.
             using (StreamReader sr = new StreamReader(File.OpenRead(path)))
             {
                 try
                 {
                     int count = int.Parse(sr.ReadLine());
-                    for (int i = 0; i < count; i++)
+                    for (int i = 0; i < count && !sr.EndOfStream; i++)
                     {
                         short Branch = short.Parse(sr.ReadLine());
                         string update = sr.ReadLine();
@@ -422,6 +423,11 @@ namespace IUploader
                         string path1 = sr.ReadLine();
                         string arg = sr.ReadLine();
                         string uniqueID = sr.ReadLine();
+                        // ReadLine gives null past the end: an entry cut short ends the list.
+                        if (uniqueID == null)
+                        {
+                            throw new EndOfStreamException();
+                        }
 
                         // Only entries whose update line equals UPDATE_YES become rows. Every row
                         // in the table is therefore a checked row.
@@ -1274,6 +1280,7 @@ namespace IUploader
             _FirewallPortCloseMain(PortProcess, "sDHCPServer", "F");
             _FirewallPortCloseMain(PortProcess, "sDHCPServer", "G");
             _FirewallPortCloseMain(PortProcess, "sDHCPServer", "H");
+            PortProcess.Dispose();
 
             System.Threading.Thread.Sleep(1000);
         }
@@ -1509,7 +1516,10 @@ namespace IUploader
                 if (objValue != null && objValue != System.DBNull.Value)
                 {
                     System.Resources.ResourceManager rm = new System.Resources.ResourceManager(IUploader.Properties.Resources.ResourceManager.BaseName, this.GetType().Assembly);
-                    g.DrawImage((Image)rm.GetObject(objValue.ToString()), bounds);
+                    using (Image image = (Image)rm.GetObject(objValue.ToString()))
+                    {
+                        g.DrawImage(image, bounds);
+                    }
                 }
             }
 

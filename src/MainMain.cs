@@ -87,6 +87,7 @@ namespace IUploader
             _FirewallPortOpenMain(ExeProcess, "sDHCPServer", "F");
             _FirewallPortOpenMain(ExeProcess, "sDHCPServer", "G");
             _FirewallPortOpenMain(ExeProcess, "sDHCPServer", "H");
+            ExeProcess.Dispose();
 
             //Open the firewall setting wait
             Thread.Sleep(1000);
@@ -124,6 +125,7 @@ namespace IUploader
             ExeProcess.StartInfo.Arguments = "";
             ExeProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             ExeProcess.Start();
+            ExeProcess.Dispose();
         }
 
         /// <summary>
@@ -150,6 +152,7 @@ namespace IUploader
             {
                 Application.Exit();
             }
+            ExeProcess.Dispose();
         }
 
         private void _ExeLauncher()
