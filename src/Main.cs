@@ -48,7 +48,7 @@ namespace IUploader
         /// Each of these names is a DataTable column name, a grid MappingName and the visible
         /// header text at once.
         /// </summary>
-        private const string str_ProructName = "Product name";
+        private const string str_ProductName = "Product name";
         private const string str_NickName = "Nickname";
         private const string str_CurrentProgNo = "Current prog#";
         private const string str_UniqueID = "Unique ID";
@@ -98,7 +98,7 @@ namespace IUploader
         private System.Windows.Forms.Button btnReboot;
         private System.Windows.Forms.Panel pnlReboot;
         private System.Windows.Forms.Label rebootMes;
-        int BrinkCounter = 0;
+        int BlinkCounter = 0;
 
 
         /// <summary>
@@ -382,11 +382,10 @@ namespace IUploader
             this.Size = new System.Drawing.Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
 
             //For dual display panel
-            var bor = Screen.PrimaryScreen.Bounds;
             // A screen at least twice as wide as it is tall counts as a dual panel. For 1600x600,
             // the SVGA case applies and the form then becomes 800x600, with SpanOnlyForm shown
             // alongside.
-            if (bor.Width >= Screen.PrimaryScreen.Bounds.Height * 2)
+            if (bounds.Width >= bounds.Height * 2)
             {
                 this.Size = new Size(Screen.PrimaryScreen.Bounds.Width / 2, Screen.PrimaryScreen.Bounds.Height);
                 SpanOnlyForm spform = new SpanOnlyForm();
@@ -559,15 +558,15 @@ namespace IUploader
                             // The Unique ID cell must start with at least 16 hex digits, read as 8
                             // bytes in pairs. For example "0A1B2C3D4E5F6071" gives 0x0A, 0x1B, ...
                             // 0x71. A shorter or non-hex value throws on this worker thread.
-                            byte[] g_byIpAddress = new byte[8];
-                            g_byIpAddress[0] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(0, 2), 16);
-                            g_byIpAddress[1] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(2, 2), 16);
-                            g_byIpAddress[2] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(4, 2), 16);
-                            g_byIpAddress[3] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(6, 2), 16);
-                            g_byIpAddress[4] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(8, 2), 16);
-                            g_byIpAddress[5] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(10, 2), 16);
-                            g_byIpAddress[6] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(12, 2), 16);
-                            g_byIpAddress[7] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(14, 2), 16);
+                            byte[] uniqueID = new byte[8];
+                            uniqueID[0] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(0, 2), 16);
+                            uniqueID[1] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(2, 2), 16);
+                            uniqueID[2] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(4, 2), 16);
+                            uniqueID[3] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(6, 2), 16);
+                            uniqueID[4] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(8, 2), 16);
+                            uniqueID[5] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(10, 2), 16);
+                            uniqueID[6] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(12, 2), 16);
+                            uniqueID[7] = Convert.ToByte(dataGrid1[row, UniqueIDColumn].ToString().Substring(14, 2), 16);
 
                             bool Result = false;
                             // This polls every 15 s with no limit until the DLL reports the
@@ -575,7 +574,7 @@ namespace IUploader
                             // row has answered, so the reboot panel cannot appear before that.
                             while (true)
                             {
-                                Result = DllController.DllAccess.GetConetctProductInfo(g_byIpAddress);
+                                Result = DllController.DllAccess.GetConetctProductInfo(uniqueID);
                                 if (Result == true)
                                 {
                                     // Product information acquisition
@@ -701,7 +700,7 @@ namespace IUploader
             dataSet1 = new System.Data.DataSet();
             dataTable1 = dataSet1.Tables.Add("Product List");
 
-            DataColumn column1 = dataTable1.Columns.Add(str_ProructName);
+            DataColumn column1 = dataTable1.Columns.Add(str_ProductName);
             DataColumn column2 = dataTable1.Columns.Add(str_NickName);
             DataColumn column3 = dataTable1.Columns.Add(str_CurrentProgNo);
             DataColumn column4 = dataTable1.Columns.Add(str_UniqueID);
@@ -999,10 +998,10 @@ namespace IUploader
             // ms, 500 / 100 = 5, so visibility flips when the counter passes 5, about every 600
             // ms. An Interval above 500 makes the divisor 0, and the message then flips on every
             // tick.
-            if ((BrinkCounter = BrinkCounter + 1) > 500 / watchTest.Interval)
+            if ((BlinkCounter = BlinkCounter + 1) > 500 / watchTest.Interval)
             {
                 EndMessage.Visible = (EndMessage.Visible) ? false : true;
-                BrinkCounter = 0;
+                BlinkCounter = 0;
             }
 
             //Result Check

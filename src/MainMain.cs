@@ -243,7 +243,7 @@ namespace DllController
             byte[] ipbuf = new byte[4];
 
             string hostName = System.Net.Dns.GetHostName();
-            string xmlFile = "";
+            string name = "";
 
             if (System.IO.File.Exists(@"d:\DATA\hostname.dat"))
             {
@@ -251,7 +251,7 @@ namespace DllController
                 {
                     if (!(reader.EndOfStream))
                     {
-                        xmlFile = reader.ReadLine();
+                        name = reader.ReadLine();
                     }
                 }
             }
@@ -273,11 +273,11 @@ namespace DllController
             }
             byte[] backupPath = System.Text.Encoding.ASCII.GetBytes(@"D:\DATA\");
 
-            if (xmlFile.Length <= 0)
+            if (name.Length <= 0)
             {
-                xmlFile = "MF" + ipbuf[2].ToString("d03") + ipbuf[3].ToString("d03");
+                name = "MF" + ipbuf[2].ToString("d03") + ipbuf[3].ToString("d03");
             }
-            namebuf = System.Text.Encoding.ASCII.GetBytes(xmlFile);
+            namebuf = System.Text.Encoding.ASCII.GetBytes(name);
             return InitialNN3Dlls(namebuf, ipbuf, backupPath);
         }
 
