@@ -575,7 +575,7 @@ namespace IUploader
                             while (true)
                             {
                                 Result = DllController.DllAccess.GetConetctProductInfo(uniqueID);
-                                if (Result == true)
+                                if (Result)
                                 {
                                     // Product information acquisition
                                     break;
@@ -998,9 +998,9 @@ namespace IUploader
             // ms, 500 / 100 = 5, so visibility flips when the counter passes 5, about every 600
             // ms. An Interval above 500 makes the divisor 0, and the message then flips on every
             // tick.
-            if ((BlinkCounter = BlinkCounter + 1) > 500 / watchTest.Interval)
+            if (++BlinkCounter > 500 / watchTest.Interval)
             {
-                EndMessage.Visible = (EndMessage.Visible) ? false : true;
+                EndMessage.Visible = !EndMessage.Visible;
                 BlinkCounter = 0;
             }
 
@@ -1307,9 +1307,7 @@ namespace IUploader
         /// </summary>
         private System.Diagnostics.Process[] GetProcessesByName(string name)
         {
-            Process[] allPs = new Process[0];
-            allPs = Process.GetProcessesByName(name);
-            return allPs;
+            return Process.GetProcessesByName(name);
         }
 
         /// <summary>

@@ -293,10 +293,8 @@ namespace DllController
             WS_ERR ret = WSGetOSPGNumber(osNum, 28);
             string osn = System.Text.Encoding.Unicode.GetString(osNum);
 
-            // An array of one default char is {'\0'}, so TrimEnd strips the trailing nulls left
-            // when the number is shorter than 14 characters.
-            char[] s = new char[1];
-            osnumber = osn.TrimEnd(s);
+            // TrimEnd strips the trailing nulls left when the number is shorter than 14 characters.
+            osnumber = osn.TrimEnd('\0');
 
             return ret;
         }
